@@ -81,9 +81,9 @@ namespace LoadingDataDemo
         {
             if (value is MoreButonVis)
             {
-                // With 100 entries, after 96 are shown, 96 < 99 keeps the button visible; after
-                // 100, it collapses. A list of eight or fewer never shows it.
-                if (((MoreButonVis)value).AppLstModelCount > 8 && ((MoreButonVis)value).PageLstModelCount < ((MoreButonVis)value).AppLstModelCount - 1)
+                // Visible while any entry is still unshown; collapsed once all are shown. A list
+                // of eight or fewer never shows it.
+                if (((MoreButonVis)value).AppLstModelCount > 8 && ((MoreButonVis)value).PageLstModelCount < ((MoreButonVis)value).AppLstModelCount)
                     return Visibility.Visible;
                 else
                     return Visibility.Collapsed;
