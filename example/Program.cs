@@ -10,10 +10,10 @@ using LoadingDataDemo;
 App app = new App();
 PhoneApplicationService.Current.RaiseLaunching();
 app.RootFrame.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
-FrameworkElement page = (FrameworkElement)app.RootFrame.Content;
+MainPage page = (MainPage)app.RootFrame.Content;
 ListBox list = (ListBox)page.FindName("LstBox");
 Button more = (Button)page.FindName("Buton");
-ApplicationBarIconButton[] bar = ((MainPage)page).ApplicationBar.Buttons.Cast<ApplicationBarIconButton>().ToArray();
+ApplicationBarIconButton[] bar = page.ApplicationBar.Buttons.Cast<ApplicationBarIconButton>().ToArray();
 Show();
 string line;
 while ((line = Console.ReadLine()) != null)
