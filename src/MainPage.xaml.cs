@@ -42,7 +42,7 @@ namespace LoadingDataDemo
             }
             // This runs on every navigation to the page, appending the next eight entries or fewer
             // each time.
-            LoadData15();
+            LoadNextEntries();
             base.OnNavigatedTo(e);
         }
 
@@ -71,7 +71,7 @@ namespace LoadingDataDemo
             // rebuilt from the start: the first eight remaining entries.
             App.ViewModel.More.PageLstModelCount = 0;
             this.Model.Clear();
-            LoadData15();
+            LoadNextEntries();
         }
 
         private void ApplicationBarIconButton_Click_1(object sender, EventArgs e)
@@ -81,7 +81,7 @@ namespace LoadingDataDemo
 
         private void Buton_Click(object sender, RoutedEventArgs e)
         {
-            LoadData15();
+            LoadNextEntries();
         }
 
         public ObservableCollection<SimpleModel> Model
@@ -102,7 +102,7 @@ namespace LoadingDataDemo
         /// early at the end of the list. Each append advances the counter, which re-evaluates the
         /// "more" button.
         /// </summary>
-        private void LoadData15()
+        private void LoadNextEntries()
         {
             
             for (int i = 0; i < 8; i++)
